@@ -137,7 +137,7 @@ public class Block : AbstractBlock {
 
 				// On autorise pas les platformes partout sur la première ligane
 				bool platformPlaceValidity = enemyPlaceValidity;
-				this.SetLinePlace (ref i, true, platformPlaceValidity);
+				this.SetLinePlace (ref i, enemyPlaceValidity, platformPlaceValidity);
 			}
 		}
 		

@@ -1,0 +1,6 @@
+/// <summary>
+/// Catégories d'affichage de debug
+/// </summary>
+public enum DebugLogGo {
+	Block
+}
