@@ -66,15 +66,12 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layerName)
 		{
-			lock (layers)
+			if (!layers.TryGetValue(layerName, out int layer))
 			{
-				if (!layers.TryGetValue(layerName, out int layer))
-				{
-					layer = nextUserLayer++;
-					layers.Add(layerName, layer);
-				}
-				return layer;
+				layer = nextUserLayer++;
+				layers.Add(layerName, layer);
 			}
+			return layer;
 		}
 	}
 
