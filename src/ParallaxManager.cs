@@ -30,8 +30,9 @@ public class ParallaxManager : MonoBehaviour {
 		this.layers = new List<Transform> ();
 		this.initialPositions = new List<Vector3> ();
 		for (int i = 0; i < this.transform.childCount; i++) {
-			this.layers.Add (this.transform.GetChild (i));
-			this.initialPositions.Add (this.transform.GetChild (i).localPosition);
+			Transform layer = this.transform.GetChild (i);
+			this.layers.Add (layer);
+			this.initialPositions.Add (layer.localPosition);
 		}
 	}
 
