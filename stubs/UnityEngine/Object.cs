@@ -146,7 +146,7 @@ namespace UnityEngine
 				clone.components.Add(copy);
 			}
 			clone.transform.children = new List<Transform>();
-			clone.transform.parentTransform = parent;
+			clone.transform.parent = parent;
 			if (parent != null)
 				parent.children.Add(clone.transform);
 			foreach (Transform child in this.transform.children)
@@ -162,18 +162,14 @@ namespace UnityEngine
 	{
 		public Vector3 localPosition = Vector3.zero;
 		public Vector3 localScale = Vector3.one;
-		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 
-		public Transform parent
-		{
-			get { return this.parentTransform; }
-		}
+		public Transform parent { get; internal set; }
 
 		public Vector3 position
 		{
-			get { return this.parentTransform == null ? this.localPosition : this.parentTransform.position + this.localPosition; }
-			set { this.localPosition = this.parentTransform == null ? value : value - this.parentTransform.position; }
+			get { return this.parent == null ? this.localPosition : this.parent.position + this.localPosition; }
+			set { this.localPosition = this.parent == null ? value : value - this.parent.position; }
 		}
 
 		public int childCount
@@ -192,9 +188,9 @@ namespace UnityEngine
 		public void SetParent(Transform newParent)
 		{
 			Vector3 worldPosition = this.position;
-			if (this.parentTransform != null)
-				this.parentTransform.children.Remove(this);
-			this.parentTransform = newParent;
+			if (this.parent != null)
+				this.parent.children.Remove(this);
+			this.parent = newParent;
 			if (newParent != null)
 				newParent.children.Add(this);
 			this.position = worldPosition;
