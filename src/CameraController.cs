@@ -752,6 +752,8 @@ public class CameraController : MonoBehaviour
 		
 		if( enable )
 		{
+			this.isEndShake = false;
+			this.currentLerpShake = 0;
 			this.originShakeLerp = this.transform.position;
 			this.targetShake = this.transform.position;
 			this.targetShake.x += this.distanceToShake;

@@ -182,16 +182,21 @@ public class CameraControllerTests {
 		CameraScene scene = new CameraScene ();
 		float startX = scene.Position.x;
 
-		scene.controller.EnableShake (true);
-		for (int i = 0; i < 10; i++)
-			Assert.False (scene.controller.UpdateShake ());
-		Assert.NotEqual (startX, scene.Position.x);
-		scene.controller.EnableShake (false);
+		// A second shake after the first has ended swings and comes back the same way.
+		for (int shake = 0; shake < 2; shake++) {
+			scene.controller.EnableShake (true);
+			for (int i = 0; i < 10; i++) {
+				Assert.False (scene.controller.UpdateShake ());
+				Assert.InRange (scene.Position.x, startX - 0.101f, startX + 0.101f);
+			}
+			Assert.NotEqual (startX, scene.Position.x);
+			scene.controller.EnableShake (false);
 
-		int frames = 0;
-		while (!scene.controller.UpdateShake ())
-			Assert.True (++frames < 100);
-		Assert.Equal (startX, scene.Position.x, 4);
+			int frames = 0;
+			while (!scene.controller.UpdateShake ())
+				Assert.True (++frames < 100);
+			Assert.Equal (startX, scene.Position.x, 4);
+		}
 	}
 
 	[Fact]
