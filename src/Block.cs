@@ -362,7 +362,7 @@ public class Block : AbstractBlock {
 	/// <summary>
 	/// Mets à jour les autres nbr de places qui corrspondent à d'autre objets
 	/// </summary>
-	void UpdateOtherPlace(RuleObject ruleObject, int indePlace, int addValue) {
+	void UpdateOtherPlace(RuleObject ruleObject, int indexPlace, int addValue) {
 
 		// Conflicts are not symmetric. Loot clears solid platforms, but a solid platform clears
 		// loot, enemies and the other platform kinds. One-way and moving platforms clear each
@@ -370,35 +370,35 @@ public class Block : AbstractBlock {
 		switch (ruleObject) {
 
 		case RuleObject.Loot:
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformSolid);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformSolid);
 			break;
 
 		case RuleObject.EnemySol:
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformSolid);
-			this.UpdatePlace (indePlace, addValue, RuleObject.EnemyAir);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformSolid);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.EnemyAir);
 			break;
 
 		case RuleObject.EnemyAir:
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformSolid);
-			this.UpdatePlace (indePlace, addValue, RuleObject.EnemySol);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformSolid);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.EnemySol);
 			break;
 
 		case RuleObject.PlatformOneWay:
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformMove);
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformSolid);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformMove);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformSolid);
 			break;
 
 		case RuleObject.PlatformMove:
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformOneWay);
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformSolid);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformOneWay);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformSolid);
 			break;
 
 		case RuleObject.PlatformSolid:
-			this.UpdatePlace (indePlace, addValue, RuleObject.EnemySol);
-			this.UpdatePlace (indePlace, addValue, RuleObject.EnemyAir);
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformOneWay);
-			this.UpdatePlace (indePlace, addValue, RuleObject.PlatformMove);
-			this.UpdatePlace (indePlace, addValue, RuleObject.Loot);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.EnemySol);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.EnemyAir);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformOneWay);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.PlatformMove);
+			this.UpdatePlace (indexPlace, addValue, RuleObject.Loot);
 			break;
 		}
 	}
@@ -406,24 +406,24 @@ public class Block : AbstractBlock {
 	/// <summary>
 	/// Mets à jour les plateformes sauf celle actuelle
 	/// </summary>
-	void UpdatePlace(RuleObject originRuleObject, int indePlace, int addValue, params RuleObject[] ruleTypes) {
+	void UpdatePlace(RuleObject originRuleObject, int indexPlace, int addValue, params RuleObject[] ruleTypes) {
 		
 		foreach (RuleObject type in ruleTypes) {
 			if(type != originRuleObject)
-				this.UpdatePlace (indePlace, addValue, type);
+				this.UpdatePlace (indexPlace, addValue, type);
 		}
 	}
 
 	/// <summary>
 	/// Mets à jour la place d'une plateforme
 	/// </summary>
-	void UpdatePlace(int indePlace, int addValue, RuleObject ruleObject) {
+	void UpdatePlace(int indexPlace, int addValue, RuleObject ruleObject) {
 
 		// Only a square still true is counted down, so clearing the same square twice changes the
 		// count once.
-		if (this.dicoPlaces [ruleObject] [indePlace]) {
+		if (this.dicoPlaces [ruleObject] [indexPlace]) {
 			this.UpdateNbrPlaceAllow(ruleObject, addValue);
-			this.dicoPlaces [ruleObject] [indePlace] = false;
+			this.dicoPlaces [ruleObject] [indexPlace] = false;
 			this.UpdateLock (ruleObject);
 		}
 	}
