@@ -462,7 +462,6 @@ public class Block : AbstractBlock {
 				// height 3 that is row 1, column 4.
 				if (i == middleLine && j == middleColumn) {
 					title = "NPA " + this.dicoNbrPlaceAllow[ruleObject] + ":W " + this.GetWeight(ruleObject);
-					string message = title;
 					Logger.DisplayDebugColorSquare (
 						debugGoCat,
 						floor,
@@ -470,11 +469,10 @@ public class Block : AbstractBlock {
 						color,
 						1,
 						1,
-						message,
+						title,
 						0.25f);
 				} else {
 					title = "KEY: " + ((this.placesKey.Count > placeCount) ? this.placesKey [placeCount] : "...");
-					string message = title;
 					Logger.DisplayDebugColorSquare (
 						debugGoCat,
 						floor,
@@ -482,7 +480,7 @@ public class Block : AbstractBlock {
 						color,
 						1,
 						1,
-						message,
+						title,
 						0.1f);
 				}
 				j++;
