@@ -64,9 +64,9 @@ public class Block : AbstractBlock {
 		this.indexYBloc = indexY;
 
 		this.floorBlockIndexX = this.indexXBloc * LevelConstant.LEVEL_NBR_SQUARE_BY_BLOC_HORIZONTAL;
-		// Vertical offset is 3 rows per block plus MAX_HEIGHT_BLOCK * 2 rows per super block; e.g.
-		// indexY 1 in super block 2 starts at row 3 + 12 = 15.
-		this.floorBlockIndexY = this.indexYBloc * 3 + indexYSuperBLocks * MAX_HEIGHT_BLOCK * 2;
+		// Vertical offset is MAX_HEIGHT_BLOCK rows per block plus MAX_HEIGHT_BLOCK * 2 rows per super
+		// block; e.g. indexY 1 in super block 2 starts at row 3 + 12 = 15.
+		this.floorBlockIndexY = this.indexYBloc * MAX_HEIGHT_BLOCK + indexYSuperBLocks * MAX_HEIGHT_BLOCK * 2;
 		this.positionFloorB = IntPosition.GetIntPositionFromPosition (this.floorBlockIndexX, this.floorBlockIndexY);
 		this.indexYSuperBLocks = indexYSuperBLocks;
 
@@ -230,7 +230,7 @@ public class Block : AbstractBlock {
 		int x = (this.indexXBloc * LevelConstant.LEVEL_NBR_SQUARE_BY_BLOC_HORIZONTAL) + (indexPlace % this.width);
 		// Must stay in step with the floorBlockIndexY formula in the constructor, or keys would
 		// not match the squares they index.
-		int y = (this.indexYBloc * 3) + (this.indexYSuperBLocks * MAX_HEIGHT_BLOCK * 2) + (indexPlace / this.width);
+		int y = (this.indexYBloc * MAX_HEIGHT_BLOCK) + (this.indexYSuperBLocks * MAX_HEIGHT_BLOCK * 2) + (indexPlace / this.width);
 		return IntPosition.GetKeyFromPosition (x, y);
 	}
 
