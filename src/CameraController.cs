@@ -723,12 +723,12 @@ public class CameraController : MonoBehaviour
 				currentFloatAdded += Time.deltaTime / mult * ( (1 - distanceX) * 10 );
 			}
 			
-			Vector3 camLerpY = Vector3.Lerp( savePosCameraX, savePosPlayerX, currentFloatAdded );
-			distanceX = Vector3.Distance( camLerpY, savePosPlayerX );
+			Vector3 camLerpX = Vector3.Lerp( savePosCameraX, savePosPlayerX, currentFloatAdded );
+			distanceX = Vector3.Distance( camLerpX, savePosPlayerX );
 			
 			if( distanceX > 0.01f )
 			{
-				posCam = camLerpY.x;
+				posCam = camLerpX.x;
 			}
 			else
 			{
