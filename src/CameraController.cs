@@ -318,9 +318,9 @@ public class CameraController : MonoBehaviour
 		////////////// X
 		float sizeXProper = cameraWidth / ( this.currentDividAddXLimits / 2 );
 
-		float dltCanLip = Mathf.Abs( currentLevelWidth - sizeXProper );
+		float deltaLevelWidth = Mathf.Abs( currentLevelWidth - sizeXProper );
 		
-		this.canLerpX = currentLevelWidth >= sizeXProper && dltCanLip > 1;
+		this.canLerpX = currentLevelWidth >= sizeXProper && deltaLevelWidth > 1;
 	}
 
 	public void CopyValue( CameraController controllerToCopy )
