@@ -387,7 +387,7 @@ public class CameraController : MonoBehaviour
 		
 		// On a moving platform, direction comes from the position change since the last processed
 		// frame instead of the velocity.
-		if( !playerManager.IsInPaltformMove() )
+		if( !playerManager.IsInPlatformMove() )
 		{
 			currentDirX = Math.Sign( playerManager.GetVelocity().x );
 		}
@@ -548,7 +548,7 @@ public class CameraController : MonoBehaviour
 
 		currentDir = 0;
 		
-		if( !playerManager.IsInPaltformMove() )
+		if( !playerManager.IsInPlatformMove() )
 		{
 			currentDir = Math.Sign( playerManager.GetVelocity().y );
 		}

@@ -19,7 +19,7 @@ public class PlayerManager : MonoBehaviour {
 		return this.velocity;
 	}
 
-	public bool IsInPaltformMove() {
+	public bool IsInPlatformMove() {
 
 		return this.isInPlatformMove;
 	}
