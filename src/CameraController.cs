@@ -102,7 +102,7 @@ public class CameraController : MonoBehaviour
 
 
 			// INIT BACKGROUND
-			GameObject newSky = (GameObject) Instantiate( prefabBackground );
+			GameObject newSky = Instantiate( prefabBackground );
 			// The sky is parented to the camera so it follows it. It is set 100 units along the
 			// camera's local z at unit scale.
 			newSky.transform.SetParent( this.cameraComponent.transform );

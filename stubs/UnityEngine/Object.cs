@@ -14,9 +14,9 @@ namespace UnityEngine
 		/// <summary>
 		/// Clones a GameObject, with a member-wise copy of each of its components and its children.
 		/// </summary>
-		public static Object Instantiate(Object original)
+		public static T Instantiate<T>(T original) where T : Object
 		{
-			return ((GameObject)original).Clone(null);
+			return (T)(Object)(original as GameObject).Clone(null);
 		}
 
 		/// <summary>
